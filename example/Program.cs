@@ -55,7 +55,8 @@ while ((line = Console.ReadLine()) != null)
     }
 }
 
-// Calls the method on each of the object's behaviours that has it, as a UI button or another script would.
+// Calls the method on each of the object's behaviours that has it, as a UI button or another script would,
+// and prints what it gives back.
 static void Send(GameObject target, string methodName, string arg)
 {
     foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
@@ -69,7 +70,11 @@ static void Send(GameObject target, string methodName, string arg)
             p.ParameterType == typeof(Transform) ? Scenes.Get(arg).transform
             : p.ParameterType == typeof(Vector2) ? (Vector2)Scenes.Get(arg).transform.position
             : Convert.ChangeType(arg, p.ParameterType)).ToArray();
-        method.Invoke(behaviour, args);
+        object result = method.Invoke(behaviour, args);
+        if (method.ReturnType != typeof(void))
+        {
+            Console.WriteLine(target.name + "." + methodName + ": " + result);
+        }
     }
 }
 

@@ -10,7 +10,7 @@ namespace UnityEngine
     // The host's side of the engine: it boots a scene with its scene builder and steps frames.
     public static class Engine
     {
-        public const float FrameTime = 1 / 60f;
+        const float FrameTime = 1 / 60f;
         public static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, float due)> Invokes = new List<(MonoBehaviour, string, float)>();
