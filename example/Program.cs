@@ -30,13 +30,17 @@ while ((line = Console.ReadLine()) != null)
         continue;
     }
     // The object's name may have spaces ("Main Camera"): the longest run of words that names one.
-    int end = Enumerable.Range(2, words.Length - 1).Reverse().FirstOrDefault(n => Scenes.Get(string.Join(" ", words[1..n])) != null);
-    if (end == 0)
+    GameObject target = null;
+    int end = words.Length;
+    while (end > 1 && (target = Scenes.Get(string.Join(" ", words[1..end]))) == null)
+    {
+        end--;
+    }
+    if (target == null)
     {
         Console.WriteLine("No object in the scene for: " + line);
         continue;
     }
-    GameObject target = Scenes.Get(string.Join(" ", words[1..end]));
     string[] rest = words[end..];
     switch (words[0])
     {
