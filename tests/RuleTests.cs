@@ -148,6 +148,7 @@ public class ColorizorRules : GameTest
     {
         Near(Colorizor.HSVToRGB(0.95f, 1, 1), Colorizor.HSVToRGB(-0.05f, 1, 1));
         Near(Colorizor.HSVToRGB(0.05f, 1, 1), Colorizor.HSVToRGB(1.05f, 1, 1));
+        Near(Colorizor.HSVToRGB(0.3f, 1, 1), Colorizor.HSVToRGB(1.3f, 1, 1));
     }
 }
 

@@ -20,7 +20,7 @@ public class Colorizor : MonoBehaviour {
         else
         {
             Color col = Color.black;
-            float Hval = H * 6f;
+            float Hval = (H - Mathf.FloorToInt(H)) * 6f;
             int sel = Mathf.FloorToInt(Hval);
             float mod = Hval - sel;
             float v1 = V * (1f - S);
