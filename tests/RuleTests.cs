@@ -126,6 +126,19 @@ public class EnemyRules : GameTest
         Frames(60);
         Assert.Equal(lands, Get("Enemy").transform.position.y > 0.49f);
     }
+
+    [Fact]
+    public void SpiderWithTwoRaysLandsOnAnEdgeUnderItsRightSide()
+    {
+        BootGame();
+        Get("Player").transform.position = new Vector3(5, 0, 0);
+        Get("Ground").transform.position = new Vector3(5.5f, -0.5f, 0);
+        Get<BoxCollider2D>("Ground").size = new Vector2(1, 1);
+        Get<BoxCollider2D>("Enemy").size = new Vector2(1, 2);
+        Get<EnemyAnim>("Enemy").RayCount = 2;
+        Frames(60);
+        Assert.Equal(1, Get("Enemy").transform.position.y, 2);
+    }
 }
 
 public class ColorizorRules : GameTest

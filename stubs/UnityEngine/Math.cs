@@ -114,6 +114,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp(float value, float min, float max) => Math.Min(Math.Max(value, min), max);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Sign(float f) => f >= 0 ? 1 : -1;
 
         // A critically damped spring toward target over about smoothTime seconds.

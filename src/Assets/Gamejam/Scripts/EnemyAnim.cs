@@ -68,7 +68,7 @@ public class EnemyAnim : MonoBehaviour {
         Bounds bounds = enemyCollider.bounds;
         bounds.Expand(skinWidth * -2);
 
-        RaySpacing = bounds.size.y / (RayCount - 1);
+        RaySpacing = bounds.size.x / Mathf.Max(RayCount - 1, 1);
     }
 
     public struct CollisionInfo
@@ -112,7 +112,7 @@ public class EnemyAnim : MonoBehaviour {
         for (int i = 0; i < RayCount; i++)
         {
             Vector2 rayOrigin = rayOrigins.bottomLeft;
-            rayOrigin += Vector2.right * (RayCount * i + V.x);
+            rayOrigin += Vector2.right * (RaySpacing * i + V.x);
             RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.up * YDirection, Rayleneth, LM);
             if (hit)
             {
