@@ -134,7 +134,9 @@ public class JobTests : GameTest
         Assert.Equal(100, placed.StartPosition.position.x, 3);
         Assert.True(placed.StartPosition.gameObject.activeSelf);
         Assert.Equal(newest, generator.AS.S2);
+        Assert.True(generator.AS.isSegmentActive(newest));
         Assert.False(oldest.activeSelf);
+        Assert.False(generator.AS.isSegmentActive(oldest));
         Assert.Equal(1.015f, generator.GetTimeScale(), 4);
         Assert.Equal(1.003f, Get<AudioSource>("GameManager").pitch, 4);
     }

@@ -44,7 +44,7 @@ public class Generator : MonoBehaviour {
         }
         public bool isSegmentActive(GameObject segment)
         {
-            if (segment == S1 || segment == S1)
+            if (segment == S1 || segment == S2 || segment == S3)
             {
                 return true;
             }
