@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -110,6 +111,21 @@ public class CameraRules : GameTest
         Engine.Frame();
         Assert.Equal(Get("ParallaxStart").transform.position, Get("Parallax2").transform.position);
         Assert.Equal(0, Get<Parallax>("Parallax2").DistanceMoved);
+    }
+
+    [Fact]
+    public void ParallaxPicksEverySpriteOfTheTheme()
+    {
+        HashSet<string> shown = new HashSet<string>();
+        for (int start = 0; start < 10; start++)
+        {
+            StartGame();
+            for (int i = 1; i <= 5; i++)
+            {
+                shown.Add(Get<SpriteRenderer>("Parallax" + i).sprite.name);
+            }
+        }
+        Assert.Contains("Backgrounds/Gothic3", shown);
     }
 }
 

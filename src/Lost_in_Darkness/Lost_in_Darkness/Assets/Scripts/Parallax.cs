@@ -53,107 +53,107 @@ public class Parallax : MonoBehaviour {
         switch(WindowManager.CurrentTheme)
         {
             case WindowManager.LevelTheme.Gothic:
-                S1 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length-1)]);
-                S2 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length)]);
+                S2 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length)]);
             break;
 
             case WindowManager.LevelTheme.SciFi:
-                S1 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length - 1)]);
-                S2 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length)]);
+                S2 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length)]);
             break;
 
             case WindowManager.LevelTheme.City:
-                S1 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length - 1)]);
-                S2 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length)]);
+                S2 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length)]);
             break;
 
             case WindowManager.LevelTheme.Jungle:
-                S1 = Resources.Load<Sprite>(JungleParalax[Random.Range(0, JungleParalax.Length - 1)]);
-                S2 = Resources.Load<Sprite>(JungleParalax[Random.Range(0, JungleParalax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(JungleParalax[Random.Range(0, JungleParalax.Length)]);
+                S2 = Resources.Load<Sprite>(JungleParalax[Random.Range(0, JungleParalax.Length)]);
             break;
 
             case WindowManager.LevelTheme.Egypt:
-                S1 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length - 1)]);
-                S2 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length)]);
+                S2 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length)]);
             break;
             
             case WindowManager.LevelTheme.Horror:
-                S1 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length - 1)]);
-                S2 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length)]);
+                S2 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length)]);
             break;
             
             case WindowManager.LevelTheme.Gothic2:
-                S1 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length - 1)]);
-                S2 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length - 1)]);
+                S1 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length)]);
+                S2 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length)]);
             break;
 
             case WindowManager.LevelTheme.Mystery:
                 switch(Random.Range(0,8))
                 {
                     case 1:
-                        S1 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length)]);
                     break;
 
                     case 2:
-                        S1 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length)]);
                     break;
 
                     case 3:
-                        S1 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length)]);
                     break;
 
                     case 4:
-                        S1 = Resources.Load<Sprite>(JungleParalax[Random.Range(0, JungleParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(JungleParalax[Random.Range(0, JungleParalax.Length)]);
                     break;
 
                     case 5:
-                        S1 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length)]);
                     break;
 
                     case 6:
-                        S1 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length)]);
                     break;
 
                     case 7:
-                        S1 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length)]);
                     break;
 
                     default:
-                        S1 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length - 1)]);
+                        S1 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length)]);
                     break;
                 }
                 switch(Random.Range(0,8))
                 {
                     case 1:
-                        S2 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length)]);
                     break;
 
                     case 2:
-                        S2 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(SciFiParalax[Random.Range(0, SciFiParalax.Length)]);
                     break;
 
                     case 3:
-                        S2 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(CityParalax[Random.Range(0, CityParalax.Length)]);
                     break;
 
                     case 4:
-                        S2 = Resources.Load<Sprite>(JungleParalax[Random.Range(0,JungleParalax.Length-1)]);
+                        S2 = Resources.Load<Sprite>(JungleParalax[Random.Range(0,JungleParalax.Length)]);
                     break;
 
                     case 5:
-                        S2 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(EgyptParalax[Random.Range(0, EgyptParalax.Length)]);
                     break;
 
                     case 6:
-                        S2 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(HorrorParalax[Random.Range(0, HorrorParalax.Length)]);
                     break;
 
                     case 7:
-                        S2 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(Gothic2Paralax[Random.Range(0, Gothic2Paralax.Length)]);
                     break;
 
                     default:
-                        S2 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length - 1)]);
+                        S2 = Resources.Load<Sprite>(GothicParalax[Random.Range(0, GothicParalax.Length)]);
                     break;
                 }
             break;
