@@ -45,7 +45,7 @@ while ((line = Console.ReadLine()) != null)
     switch (words[0])
     {
         case "send":
-            Send(target, rest[0], rest.Length > 1 ? rest[1] : null);
+            Send(target, rest[0], rest.Length > 1 ? string.Join(" ", rest[1..]) : null);
             break;
         case "move":
             target.transform.position = new Vector3(float.Parse(rest[0]), float.Parse(rest[1]), target.transform.position.z);
