@@ -153,53 +153,52 @@ public class Colorizor : MonoBehaviour {
         switch(WindowManager.CurrentTheme)
         {
             case WindowManager.LevelTheme.Gothic:
-                Sprite sprite;
-                SR.sprite = sprite = Resources.Load<Sprite>(GothicSpriteString);
+                SR.sprite = Resources.Load<Sprite>(GothicSpriteString);
                 break;
             case WindowManager.LevelTheme.SciFi:
-                SR.sprite = sprite = Resources.Load<Sprite>(SciFiSpriteString);
+                SR.sprite = Resources.Load<Sprite>(SciFiSpriteString);
                 break;
             case WindowManager.LevelTheme.City:
-                SR.sprite = sprite = Resources.Load<Sprite>(CitySpriteString);
+                SR.sprite = Resources.Load<Sprite>(CitySpriteString);
                 break;
             case WindowManager.LevelTheme.Jungle:
-                SR.sprite = sprite = Resources.Load<Sprite>(JungleSpriteString);
+                SR.sprite = Resources.Load<Sprite>(JungleSpriteString);
                 break;
             case WindowManager.LevelTheme.Egypt:
-                SR.sprite = sprite = Resources.Load<Sprite>(EgyptSpriteString);
+                SR.sprite = Resources.Load<Sprite>(EgyptSpriteString);
                 break;
             case WindowManager.LevelTheme.Horror:
-                SR.sprite = sprite = Resources.Load<Sprite>(HorrorSpriteString);
+                SR.sprite = Resources.Load<Sprite>(HorrorSpriteString);
                 break;
             case WindowManager.LevelTheme.Gothic2:
-                SR.sprite = sprite = Resources.Load<Sprite>(Gothic2SpriteString);
+                SR.sprite = Resources.Load<Sprite>(Gothic2SpriteString);
                 break;
             case WindowManager.LevelTheme.Mystery:
-                switch (UnityEngine.Random.Range(0, 8))
+                switch (Random.Range(0, 8))
                 {
                     case 1:
-                        SR.sprite = sprite = Resources.Load<Sprite>(GothicSpriteString);
+                        SR.sprite = Resources.Load<Sprite>(GothicSpriteString);
                         break;
                     case 2:
-                        SR.sprite = sprite = Resources.Load<Sprite>(SciFiSpriteString);
+                        SR.sprite = Resources.Load<Sprite>(SciFiSpriteString);
                         break;
                     case 3:
-                        SR.sprite = sprite = Resources.Load<Sprite>(CitySpriteString);
+                        SR.sprite = Resources.Load<Sprite>(CitySpriteString);
                         break;
                     case 4:
-                        SR.sprite = sprite = Resources.Load<Sprite>(JungleSpriteString);
+                        SR.sprite = Resources.Load<Sprite>(JungleSpriteString);
                         break;
                     case 5:
-                        SR.sprite = sprite = Resources.Load<Sprite>(EgyptSpriteString);
+                        SR.sprite = Resources.Load<Sprite>(EgyptSpriteString);
                         break;
                     case 6:
-                        SR.sprite = sprite = Resources.Load<Sprite>(HorrorSpriteString);
+                        SR.sprite = Resources.Load<Sprite>(HorrorSpriteString);
                         break;
                     case 7:
-                        SR.sprite = sprite = Resources.Load<Sprite>(Gothic2SpriteString);
+                        SR.sprite = Resources.Load<Sprite>(Gothic2SpriteString);
                         break;
                     default:
-                        SR.sprite = sprite = Resources.Load<Sprite>(GothicSpriteString);
+                        SR.sprite = Resources.Load<Sprite>(GothicSpriteString);
                         break;
                 }
                 break;
