@@ -100,20 +100,20 @@ public class Colorizor : MonoBehaviour {
         V = dominantcolor;
         if (V != 0f)
         {
-            float num = 0f;
+            float lowestcolor = 0f;
             if (colorone > colortwo)
             {
-                num = colortwo;
+                lowestcolor = colortwo;
             }
             else
             {
-                num = colorone;
+                lowestcolor = colorone;
             }
-            float num2 = V - num;
-            if (num2 != 0f)
+            float delta = V - lowestcolor;
+            if (delta != 0f)
             {
-                S = num2 / V;
-                H = offset + (colorone - colortwo) / num2;
+                S = delta / V;
+                H = offset + (colorone - colortwo) / delta;
             }
             else
             {
