@@ -26,8 +26,7 @@ public class Parallax : MonoBehaviour {
 
     private bool GetRandomBool()
     {
-        int temp = Random.Range(0,100);
-        return (temp%2==0)?true:false;
+        return Random.Range(0,100)%2==0;
     }
 
 	public void Move(float velocityX,float velocityY)
