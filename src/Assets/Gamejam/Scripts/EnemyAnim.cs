@@ -107,25 +107,25 @@ public class EnemyAnim : MonoBehaviour {
     private void VerticalCol(ref Vector3 V)
     {
         float YDirection = Mathf.Sign(V.y);
-        float Rayleneth = Mathf.Abs(V.y) + skinWidth;
+        float RayLength = Mathf.Abs(V.y) + skinWidth;
 
         for (int i = 0; i < RayCount; i++)
         {
             Vector2 rayOrigin = rayOrigins.bottomLeft;
             rayOrigin += Vector2.right * (RaySpacing * i + V.x);
-            RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.up * YDirection, Rayleneth, LM);
+            RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.up * YDirection, RayLength, LM);
             if (hit)
             {
                 V.y = (hit.distance - skinWidth) * YDirection;
-                Rayleneth = hit.distance;
+                RayLength = hit.distance;
             }
             else
             {
-                hit = Physics2D.Raycast(rayOrigin, Vector2.up * YDirection, Rayleneth, LM2);
+                hit = Physics2D.Raycast(rayOrigin, Vector2.up * YDirection, RayLength, LM2);
                 if (hit)
                 {
                     V.y = (hit.distance - skinWidth) * YDirection;
-                    Rayleneth = hit.distance;
+                    RayLength = hit.distance;
                 }
 
             }
