@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job, as the example's scenes join the scripts.
-public class JobTests : GameTest
+// What each script does in the example's scenes.
+public class SceneTests : GameTest
 {
     [Fact]
     public void IntroLoadsTheGameThroughTheLoadingScene()
